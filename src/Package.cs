@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker type with no behaviour.
+/// </summary>
+public class Package : MonoBehaviour
+{
+}

@@ -1,6 +1,7 @@
 using UnityEngine;
 using GooglePlayGames;          // Importing the google play services games library
 using UnityEngine.SocialPlatforms;
+using DaaDooPlanetExpress;
 
 public class GooglePlayManager : MonoBehaviour
 {
@@ -27,8 +28,8 @@ public class GooglePlayManager : MonoBehaviour
         //если игрок зарегестрирован в сервисе
         if (Social.localUser.authenticated )
         {
-            PlayGamesPlatform.Instance.IncrementAchievement(GPGSIds.achievement_10_crystall_2, Crystalls, (bool success) => {});
-            PlayGamesPlatform.Instance.IncrementAchievement(GPGSIds.achievement_10_crystall_3, Crystalls, (bool success) => {});
+            PlayGamesPlatform.Instance.IncrementAchievement(GPGSIDs.achievement_crystall_boss, Crystalls, (bool success) => {});
+            PlayGamesPlatform.Instance.IncrementAchievement(GPGSIDs.achievement_awesome_crystal_collection, Crystalls, (bool success) => {});
         }
     }
 
@@ -37,7 +38,7 @@ public class GooglePlayManager : MonoBehaviour
         //если игрок зарегестрирован в сервисе
         if (Social.localUser.authenticated )
         {
-			PlayGamesPlatform.Instance.IncrementAchievement(GPGSIds.achievement_10_km, Score, (bool success) => {});
+			PlayGamesPlatform.Instance.IncrementAchievement(GPGSIDs.achievement_sniper, Score, (bool success) => {});
         }
     }
 
@@ -46,8 +47,8 @@ public class GooglePlayManager : MonoBehaviour
         //если игрок зарегестрирован в сервисе
         if (Social.localUser.authenticated )
         {
-            PlayGamesPlatform.Instance.IncrementAchievement(GPGSIds.achievement_10_hyper_jump, 1, (bool success) => {});
-            PlayGamesPlatform.Instance.IncrementAchievement(GPGSIds.achievement_100_hyper_jump, 1, (bool success) => {});
+            PlayGamesPlatform.Instance.IncrementAchievement(GPGSIDs.achievement_hyperjumped, 1, (bool success) => {});
+            PlayGamesPlatform.Instance.IncrementAchievement(GPGSIDs.achievement_hyperjump_god, 1, (bool success) => {});
         }
     }
 
@@ -56,23 +57,23 @@ public class GooglePlayManager : MonoBehaviour
         //если игрок зарегестрирован в сервисе
         if (Social.localUser.authenticated )
         {
-            PlayGamesPlatform.Instance.IncrementAchievement(GPGSIds.achievement_10_films, 1, (bool success) => {});
+            PlayGamesPlatform.Instance.IncrementAchievement(GPGSIDs.achievement_film_fan, 1, (bool success) => {});
         }
     }
     public void UnlockAchievementBasedOnBestScore(int BestScore)
     {       
         if ( Social.localUser.authenticated && BestScore>10)
         {
-			Social.ReportProgress(GPGSIds.achievement_10_km_2, 100, (bool success) => {});
+			Social.ReportProgress(GPGSIDs.achievement_good_start, 100, (bool success) => {});
 			if (BestScore > 30)
 			{
-				Social.ReportProgress(GPGSIds.achievement_30_km, 100, (bool success) => {});
+				Social.ReportProgress(GPGSIDs.achievement_good_one, 100, (bool success) => {});
 				if (BestScore > 50)
 				{
-					Social.ReportProgress(GPGSIds.achievement_50_km, 100, (bool success) => {});
+					Social.ReportProgress(GPGSIDs.achievement_you_can_better, 100, (bool success) => {});
 					if (BestScore > 100)
 					{
-						Social.ReportProgress(GPGSIds.achievement_100_km, 100, (bool success) => {});
+						Social.ReportProgress(GPGSIDs.achievement_best_of_the_best, 100, (bool success) => {});
 					}
 				}
 			}
@@ -86,7 +87,7 @@ public class GooglePlayManager : MonoBehaviour
     {
         if ( Social.localUser.authenticated)
         {
-            Social.ReportScore( BestScore, GPGSIds.leaderboard_best_score_top, (bool success) => {});
+            Social.ReportScore( BestScore, GPGSIDs.leaderboard_leaderboard_of_awesomeness, (bool success) => {});
         }
     }
     public void UnlockAchievementReadyToHyperjump()
@@ -95,7 +96,7 @@ public class GooglePlayManager : MonoBehaviour
         if (Social.localUser.authenticated )
         {
            
-            Social.ReportProgress(GPGSIds.achievement_star_captain, 100, (bool success) => {});
+            Social.ReportProgress(GPGSIDs.achievement_ready_to_hyperjump, 100, (bool success) => {});
         }
     }
 
@@ -111,7 +112,7 @@ public class GooglePlayManager : MonoBehaviour
         }
         if (Social.localUser.authenticated)
         {
-            PlayGamesPlatform.Instance.ShowLeaderboardUI (GPGSIds.leaderboard_best_score_top);
+            PlayGamesPlatform.Instance.ShowLeaderboardUI (GPGSIDs.leaderboard_leaderboard_of_awesomeness);
         }
     }
 

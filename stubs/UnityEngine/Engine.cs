@@ -314,7 +314,8 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component
+    /// <summary>Enumerates its direct children, as Unity's does.</summary>
+    public class Transform : Component, IEnumerable
     {
         internal Transform Parent;
         internal List<Transform> Children = new List<Transform>();
@@ -374,6 +375,11 @@ namespace UnityEngine
         public Transform FindChild(string n)
         {
             return Find(n);
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return Children.ToList().GetEnumerator();
         }
 
         internal override Component Clone()

@@ -260,7 +260,7 @@ public class JobTests : GameTest
         Do("noads");
         Assert.True(Logged("Store: RemoveAds not paid"));
         Assert.True(Up("RemoveAdsButton"));
-        Managers.IAPManager.ProcessPurchase(new PurchaseEventArgs(new Product(new ProductDefinition("RemoveAds", ProductType.NonConsumable))));
+        Managers.IAPManager.ProcessPurchase(new PurchaseEventArgs(new Product(new ProductDefinition("RemoveAds"))));
         Assert.False(Up("RemoveAdsButton"));
         Start();
         Assert.True(Managers.adMobManager.AdsRemoved);

@@ -98,7 +98,8 @@ namespace UnityEngine
                 return;
             }
             WaitForSeconds Wait = R.Body.Current as WaitForSeconds;
-            R.WakeTime = Wait != null ? Now + Wait.Seconds : Now;
+            // null and WaitForEndOfFrame resume in the next frame.
+            R.WakeTime = Now + (Wait != null ? Wait.Seconds : 0.001);
             Routines.Add(R);
         }
     }
@@ -146,16 +147,9 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            GameObject Go = obj as GameObject;
-            if (Go != null)
-            {
-                Go.Remove();
-                Go.transform.SetParent(null);
-            }
-            else
-            {
-                ((Component)obj).gameObject.Components.Remove((Component)obj);
-            }
+            GameObject Go = (GameObject)obj;
+            Go.Remove();
+            Go.transform.SetParent(null);
         }
 
         /// <summary>The stand-in loads no other scene, so there is nothing to keep.</summary>
@@ -319,7 +313,7 @@ namespace UnityEngine
     {
         internal Transform Parent;
         internal List<Transform> Children = new List<Transform>();
-        public Vector3 localPosition;
+        internal Vector3 LocalPosition;
         public Vector3 localScale = Vector3.one;
 
         public Transform parent { get { return Parent; } }
@@ -331,12 +325,12 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get { return Parent == null ? localPosition : Parent.position + Vector3.Scale(Parent.lossyScale, localPosition); }
+            get { return Parent == null ? LocalPosition : Parent.position + Vector3.Scale(Parent.lossyScale, LocalPosition); }
             set
             {
                 Vector3 Scale = Parent == null ? Vector3.one : Parent.lossyScale;
                 Vector3 Offset = Parent == null ? value : value - Parent.position;
-                localPosition = new Vector3(Offset.x / Scale.x, Offset.y / Scale.y, Offset.z / Scale.z);
+                LocalPosition = new Vector3(Offset.x / Scale.x, Offset.y / Scale.y, Offset.z / Scale.z);
             }
         }
 

@@ -1,5 +1,5 @@
 // The host's part: starts the scene, runs frames and turns each typed command into the press that
-// the scene's button or key would deliver. `dotnet run --project example [save folder]`
+// the scene's button or key would deliver. `dotnet run --project example [-- SAVE_FOLDER]`
 using System;
 using System.Collections.Generic;
 using System.Globalization;

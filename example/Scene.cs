@@ -73,22 +73,24 @@ public static class Scene
 
         GameObject Managers = Child("Managers", null);
         Managers.SetActive(false);
-        Manager<SoundManager>(Managers, typeof(AudioSource));
-        Set(Manager<SoundManager>(Managers), "SoundList", new[] { "PlanetPop", "Crystal", "GameOver", "SpaceShipHyperJump" }
+        SoundManager SoundM = Manager<SoundManager>(Managers, typeof(AudioSource));
+        Set(SoundM, "SoundList", new[] { "PlanetPop", "Crystal", "GameOver", "SpaceShipHyperJump" }
             .Select(n => new SoundItem(n, Clip(n, 0.5f))).ToList());
-        Manager<SoundManager>(Managers).MusicList = new[] { "SpaceCraft", "DeepSpace" }.Select(n => new SoundItem(n, Clip(n, 20))).ToList();
+        SoundM.MusicList = new[] { "SpaceCraft", "DeepSpace" }.Select(n => new SoundItem(n, Clip(n, 20))).ToList();
         Manager<UnityAdManager>(Managers).zoneId = "";
         Manager<GameManager>(Managers);
 
-        Set(Manager<PlanetManager>(Managers), "PlanetPrefab", PlanetPrefab);
-        Set(Manager<PlanetManager>(Managers), "SecondaryPlanetPrefab", SecondaryPlanetPrefab);
-        Set(Manager<PlanetManager>(Managers), "PlanetSurfacesPrefabs", new[] { new Sprite(), new Sprite(), new Sprite() });
-        Set(Manager<PlanetManager>(Managers), "SunPrefab", Collidable("SunPrefab", Prefabs, "Sun"));
-        Set(Manager<PlanetManager>(Managers), "BlackHolePrefab", Collidable("BlackHolePrefab", Prefabs, "BlackHole"));
+        PlanetManager PlanetM = Manager<PlanetManager>(Managers);
+        Set(PlanetM, "PlanetPrefab", PlanetPrefab);
+        Set(PlanetM, "SecondaryPlanetPrefab", SecondaryPlanetPrefab);
+        Set(PlanetM, "PlanetSurfacesPrefabs", new[] { new Sprite(), new Sprite(), new Sprite() });
+        Set(PlanetM, "SunPrefab", Collidable("SunPrefab", Prefabs, "Sun"));
+        Set(PlanetM, "BlackHolePrefab", Collidable("BlackHolePrefab", Prefabs, "BlackHole"));
 
-        Set(Manager<Observer>(Managers), "PackagePrefab", Child("PackagePrefab", Prefabs, typeof(Package)));
-        Set(Manager<Observer>(Managers), "CrystallPrefab", Child("CrystallPrefab", Prefabs, typeof(SpriteRenderer)));
-        Set(Manager<Observer>(Managers), "LM", (LayerMask)(1 << PlanetLayer));
+        Observer Obs = Manager<Observer>(Managers);
+        Set(Obs, "PackagePrefab", Child("PackagePrefab", Prefabs, typeof(Package)));
+        Set(Obs, "CrystallPrefab", Child("CrystallPrefab", Prefabs, typeof(SpriteRenderer)));
+        Set(Obs, "LM", (LayerMask)(1 << PlanetLayer));
 
         Set(Manager<StarsManager>(Managers), "StarsGO", Child("Stars", null, typeof(ParticleSystem), typeof(ParticleSystemRenderer)));
 
@@ -170,12 +172,10 @@ public static class Scene
         return Go;
     }
 
-    /// <summary>The Managers child named after the manager, made on first use.</summary>
+    /// <summary>A Managers child named after its manager, with the components it needs before it.</summary>
     static T Manager<T>(GameObject managers, params Type[] alongside) where T : Component
     {
-        Transform Found = managers.transform.Find(typeof(T).Name);
-        GameObject Go = Found != null ? Found.gameObject : Child(typeof(T).Name, managers, alongside.Concat(new[] { typeof(T) }).ToArray());
-        return Go.GetComponent<T>();
+        return Child(typeof(T).Name, managers, alongside.Concat(new[] { typeof(T) }).ToArray()).GetComponent<T>();
     }
 
     static AudioClip Clip(string name, float seconds)

@@ -44,14 +44,20 @@ public abstract class GameTest : IDisposable
         }
     }
 
+    /// <summary>One of UIManager's screens or buttons, by name.</summary>
+    protected static GameObject Screen(string name)
+    {
+        return Scene.Screens.First(s => s.name == name);
+    }
+
     protected static bool Up(string name)
     {
-        return Scene.Screens.First(s => s.name == name).activeInHierarchy;
+        return Screen(name).activeInHierarchy;
     }
 
     protected static string TextOf(string screen, string name)
     {
-        return Scene.Screens.First(s => s.name == screen).transform.Find(name).GetComponent<Text>().text;
+        return Screen(screen).transform.Find(name).GetComponent<Text>().text;
     }
 
     protected static bool Logged(string start)

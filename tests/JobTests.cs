@@ -205,7 +205,7 @@ public class JobTests : GameTest
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, Png.Take(4));
         Assert.True(Logged("android.content.Intent.putExtra(EXTRA_TEXT, I just delivered 1 packages between the planets! https://"));
         Assert.True(Logged("com.unity3d.player.UnityPlayer.currentActivity.startActivity("));
-        Animator Photo = Scene.Screens.First(s => s.name == "ShareButton").GetComponent<Animator>();
+        Animator Photo = Screen("ShareButton").GetComponent<Animator>();
         Do("photo");
         Assert.True(Photo.GetBool(Animator.StringToHash("Show")));
         Do("photo");

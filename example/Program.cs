@@ -64,9 +64,28 @@ public static class Host
         { "musicvolume", a => Managers.soundManager.ChangeMusicVolume(float.Parse(a, CultureInfo.InvariantCulture)) }
     };
 
+    /// <summary>The screens or buttons that carry each press, as the scene places them.</summary>
+    static readonly Dictionary<string, string[]> Carriers = new Dictionary<string, string[]>
+    {
+        { "play", new[] { "MainGameScreen" } },
+        { "play2", new[] { "MainGameScreen" } },
+        { "shop", new[] { "MainGameScreen" } },
+        { "tap", new[] { "InGameScreen", "TwoPlayersInGameScreen" } },
+        { "tap2", new[] { "TwoPlayersInGameScreen" } },
+        { "boost", new[] { "BoostButton", "TwoPlayersBoostButton" } },
+        { "tutorial", new[] { "TutorialScreen", "TwoPlayersTutorialScreen" } },
+        { "menu", new[] { "GameOverScreen", "TwoPlayersGameOverScreen", "ShopScreen" } },
+        { "ship", new[] { "ShopScreen" } },
+        { "video", new[] { "VideoButton" } },
+        { "noads", new[] { "RemoveAdsButton" } },
+        { "share", new[] { "ShareButton" } },
+        { "photo", new[] { "ShareButton" } }
+    };
+
     /// <summary>
     /// Delivers one command, then runs one frame, or S seconds of frames for `wait S`. A press while
-    /// the lock screen is up is caught by its blocker; an exception in a press is logged, as Unity does.
+    /// the lock screen is up is caught by its blocker, and one whose button isn't shown can't be
+    /// clicked; an exception in a press is logged, as Unity does.
     /// </summary>
     public static void Do(string command)
     {
@@ -92,6 +111,10 @@ public static class Host
         else if (Scene.LockScreen.activeInHierarchy)
         {
             Debug.Log("Locked: " + Words[0] + " not delivered");
+        }
+        else if (Carriers.ContainsKey(Words[0]) && !Scene.Screens.Any(s => s.activeInHierarchy && Carriers[Words[0]].Contains(s.name)))
+        {
+            Debug.Log("Not shown: " + Words[0] + " not delivered");
         }
         else
         {
@@ -124,14 +147,32 @@ public static class Host
         ShipButton.GetComponent<Button>().onClick.Invoke();
     }
 
-    /// <summary>The screens and buttons that are up, the game's numbers and where the planet is.</summary>
+    /// <summary>
+    /// The screens and buttons that are up, their texts (the shop's as one entry per item), the
+    /// game's numbers and where the planet is.
+    /// </summary>
     public static string Status()
     {
         GameManager G = Managers.gameManager;
         IEnumerable<string> Up = Scene.Screens.Where(s => s.activeInHierarchy).Select(s => s.name);
+        IEnumerable<string> Texts = Scene.Screens.Where(s => s.activeInHierarchy).SelectMany(s => s.transform.Cast<Transform>())
+            .Select(t => t.GetComponent<Text>()).Where(t => t != null && t.gameObject.activeInHierarchy && t.text != "")
+            .Select(t => t.gameObject.name + " " + t.text);
+        if (Scene.ShopContents.gameObject.activeInHierarchy)
+        {
+            Texts = Texts.Concat(Scene.ShopContents.Cast<Transform>().Select(ShopItem));
+        }
         IEnumerable<string> Planets = new[] { "Planet", "Sun", "BlackHole" }.SelectMany(GameObject.FindGameObjectsWithTag)
             .Where(p => p.transform.parent == null).Select(p => p.tag + " x " + p.transform.position.x.ToString("0.0", CultureInfo.InvariantCulture));
-        return "[" + string.Join(" ", Up) + "] Score " + G.Score + " BestScore " + G.BestScore + " Crystalls " + G.Crystalls
+        return "[" + string.Join(" ", Up) + "] " + string.Concat(Texts.Select(t => t + " | ")) + "Score " + G.Score + " BestScore " + G.BestScore + " Crystalls " + G.Crystalls
             + " BoostCount " + G.BoostCount + " " + string.Join(" ", Planets);
+    }
+
+    /// <summary>A shop item as shown: the ship's name, its cost when locked or OWNED, then Current and New Item.</summary>
+    static string ShopItem(Transform item)
+    {
+        Transform Unlock = item.Find("Unlock");
+        return string.Join(" ", new[] { item.Find("SpaceShip Name"), Unlock.Find("Cost"), item.Find("OWNED"), item.Find("Current"), Unlock.Find("New Item") }
+            .Where(t => t.gameObject.activeInHierarchy).Select(t => t.GetComponent<Text>() == null ? t.gameObject.name : t.GetComponent<Text>().text));
     }
 }

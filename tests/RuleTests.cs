@@ -72,7 +72,10 @@ public class RuleTests : GameTest
         Do("play");
         Assert.Equal(boosts, Game.BoostCount);
         Assert.Equal(boosts > 0, Up("BoostButton"));
-        Do("boost");
+        if (boosts > 0)
+        {
+            Do("boost");
+        }
         Assert.Equal(crystallsAfterBoost, Game.Crystalls);
     }
 

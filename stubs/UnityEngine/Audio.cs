@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's audio (UnityEngine), which can't be had here: no sound is made,
-// but playback time runs with the frames, and each start of a clip is logged as the device's speaker.
+// but playback time runs with the frames, and each start, pause and resume of a clip is logged as the
+// device's speaker.
 namespace UnityEngine
 {
     public class AudioClip : Object
@@ -33,12 +34,20 @@ namespace UnityEngine
 
         public void Pause()
         {
+            if (isPlaying || Paused)
+            {
+                Debug.Log("AudioSource pauses " + clip.name);
+            }
             Paused = Paused || isPlaying;
             isPlaying = false;
         }
 
         public void UnPause()
         {
+            if (isPlaying || Paused)
+            {
+                Debug.Log("AudioSource resumes " + clip.name);
+            }
             isPlaying = isPlaying || Paused;
             Paused = false;
         }

@@ -154,8 +154,8 @@ public static class Host
     public static string Status()
     {
         GameManager G = Managers.gameManager;
-        IEnumerable<string> Up = Scene.Screens.Where(s => s.activeInHierarchy).Select(s => s.name);
-        IEnumerable<string> Texts = Scene.Screens.Where(s => s.activeInHierarchy).SelectMany(s => s.transform.Cast<Transform>())
+        List<GameObject> Up = Scene.Screens.Where(s => s.activeInHierarchy).ToList();
+        IEnumerable<string> Texts = Up.SelectMany(s => s.transform.Cast<Transform>())
             .Select(t => t.GetComponent<Text>()).Where(t => t != null && t.gameObject.activeInHierarchy && t.text != "")
             .Select(t => t.gameObject.name + " " + t.text);
         if (Scene.ShopContents.gameObject.activeInHierarchy)
@@ -164,7 +164,7 @@ public static class Host
         }
         IEnumerable<string> Planets = new[] { "Planet", "Sun", "BlackHole" }.SelectMany(GameObject.FindGameObjectsWithTag)
             .Where(p => p.transform.parent == null).Select(p => p.tag + " x " + p.transform.position.x.ToString("0.0", CultureInfo.InvariantCulture));
-        return "[" + string.Join(" ", Up) + "] " + string.Concat(Texts.Select(t => t + " | ")) + "Score " + G.Score + " BestScore " + G.BestScore + " Crystalls " + G.Crystalls
+        return "[" + string.Join(" ", Up.Select(s => s.name)) + "] " + string.Concat(Texts.Select(t => t + " | ")) + "Score " + G.Score + " BestScore " + G.BestScore + " Crystalls " + G.Crystalls
             + " BoostCount " + G.BoostCount + " " + string.Join(" ", Planets);
     }
 

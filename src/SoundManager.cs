@@ -46,6 +46,8 @@ public class SoundManager : MonoBehaviour {
 
     public List<SoundItem> MusicList = new List<SoundItem>();
 
+    private int MusicPlayCount;//tracks started so far; only the newest track's coroutine follows the source
+
     private void Awake()
     {
         MainMusicSource = GetComponent<AudioSource>();
@@ -123,15 +125,21 @@ public class SoundManager : MonoBehaviour {
                 MainMusicSource.clip = Music.Sound;
 
                 MainMusicSource.Play();
+                int MusicPlayNumber = ++MusicPlayCount;
 
                 float MusicLength = MainMusicSource.clip.length;
                 float CurrentMusicTime = 0;
 
                 // Progress is tracked from the source time plus 0.1 s, so a pass counts as done
                 // just before the clip wraps. While paused the time stays the same, so the wait
-                // lasts as long as the pause.
+                // lasts as long as the pause. A track started since then ends this coroutine.
                 while (CurrentMusicTime < MusicLength)
                 {
+                    if (MusicPlayNumber != MusicPlayCount)
+                    {
+                        yield break;
+                    }
+
                     if (MainMusicSource.isPlaying)
                     {
                         CurrentMusicTime = MainMusicSource.time + 0.1f;
@@ -156,7 +164,7 @@ public class SoundManager : MonoBehaviour {
                     SoundItem[] MusicArr = TempMusicList.ToArray();
                     SoundItem RandomMusic = MusicArr[Random.Range(0, TempMusicList.Count)];
                     // Each next track starts a new coroutine, so the chain continues until a track
-                    // name is missing or music is disabled.
+                    // name is missing, music is disabled or another track is started.
                     StartCoroutine(PlayMusic(RandomMusic.SoundName, NeedReplay, RandomNext));
                     
                 }

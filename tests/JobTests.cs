@@ -189,6 +189,10 @@ public class JobTests : GameTest
         Assert.True(Music.isPlaying);
         Do("wait 20");
         Assert.Equal("DeepSpace", Music.clip.name);
+        Managers.soundManager.SimplePlayMusicWithReplay("SpaceCraft");
+        Engine.Log.Clear();
+        Do("wait 25");
+        Assert.Equal(new[] { "AudioSource plays DeepSpace at volume 0.5" }, Engine.Log.Where(l => l.StartsWith("AudioSource")));
     }
 
     [Fact]

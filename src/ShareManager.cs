@@ -94,7 +94,7 @@ public class ShareManager : MonoBehaviour {
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), Managers.localizationManager.GetLocalizatedString("i_just_get") + " " + ScoreText.text + " " + Managers.localizationManager.GetLocalizatedString("in_daadoo") + " https://play.google.com/store/apps/details?id=com.IxneTro.daadooplanetexpress #DaaDooPlanetExpress");
 
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
-            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+            intentObject.Call<AndroidJavaObject>("setType", "image/png");
             AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 
             AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");

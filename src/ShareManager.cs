@@ -48,14 +48,18 @@ public class ShareManager : MonoBehaviour {
 
     /// <summary>
     /// Waits 0.1 s so the render texture holds the current score before its pixels are read.
-    /// ReadPixels copies from the active RenderTexture into a buffer of the same size.
+    /// ReadPixels copies from the active RenderTexture into a buffer of the same size, made once and
+    /// reused by every later capture.
     /// </summary>
     private IEnumerator MakeScreenshotCoroutine()
     {
         yield return new WaitForSeconds(0.1f);
         RenderTexture.active = RT;
 
-        screenTexture = new Texture2D(RT.width, RT.height, TextureFormat.RGB24, false);
+        if (screenTexture == null)
+        {
+            screenTexture = new Texture2D(RT.width, RT.height, TextureFormat.RGB24, false);
+        }
         screenTexture.ReadPixels(new Rect(0, 0, screenTexture.width, screenTexture.height), 0, 0);
         screenTexture.Apply();
 

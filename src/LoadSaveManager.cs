@@ -46,8 +46,22 @@ public class LoadSaveManager : MonoBehaviour
             //открываем файл для чтения
             FileStream saveFile = File.Open(filePath, FileMode.Open);
             //помещаем данне из файла в переменные класса, закрываем файл
-            GameData data = (GameData)formatter.Deserialize(saveFile);
-            saveFile.Close();
+            GameData data;
+            try
+            {
+                data = (GameData)formatter.Deserialize(saveFile);
+            }
+            catch (SerializationException e)
+            {
+                //нечитаемый файл отклоняется, корабли инициализируются как без сохранения
+                Debug.LogException(e);
+                Managers.shopManager.InicializeShop();
+                return;
+            }
+            finally
+            {
+                saveFile.Close();
+            }
 
             Managers.gameManager.Crystalls = data.Crystalls;
             Managers.gameManager.SetBestScore(data.BestScore);

@@ -174,12 +174,11 @@ public class GameManager : MonoBehaviour
 		if (BestScore > 20)
 			//чем каждые 10 очков =1, дополнительно
 		{
-			var tempfloat = ((BestScore - 10) / 10);
-			BoostCount = int.Parse(tempfloat.ToString("#######"));
-			var tempfloat2 = (Crystalls / 10);
-			if (tempfloat2 <= BoostCount)
+			BoostCount = (BestScore - 10) / 10;
+			var CrystallBoostCount = Crystalls / 10;
+			if (CrystallBoostCount <= BoostCount)
 			{
-				BoostCount = tempfloat2;
+				BoostCount = CrystallBoostCount;
 			}
 
 		}

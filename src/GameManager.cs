@@ -184,7 +184,7 @@ public class GameManager : MonoBehaviour
 		}
 	}
 
-	public bool GetLastScoreText()
+	public bool IsNextPlanetBestScore()
 	{
 		if (Score == BestScore-1 && BestScore >0) {
 			return true;

@@ -342,7 +342,7 @@ public class Observer : MonoBehaviour {
 			bool _BestScore = false;
 			if(InStartMenuB) {
 				_BestScore = true;
-			} else if(Managers.gameManager.GetLastScoreText()) {
+			} else if(Managers.gameManager.IsNextPlanetBestScore()) {
 				_BestScore = true;
 			}
 

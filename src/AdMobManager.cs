@@ -124,5 +124,6 @@ public class AdMobManager : MonoBehaviour
     {
         print("HandleInterstitialLeftApplication event received");
     }
+
+    #endregion
 }
-#endregion
